@@ -6,6 +6,7 @@ public class Splash : MonoBehaviour {
 	void Start () {
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
         PlayerPrefs.SetInt("startAd",0);
+		AdXXX.Init();
 		StartCoroutine(DelaySplash());
 		
 	}

@@ -13,4 +13,9 @@ public class TileLocation : MonoBehaviour {
 	
 	void Update () {
 	}
+
+	public void SetRendering (bool on) {
+		GetComponent<Renderer>().enabled = on;
+		myObj.GetComponent<Renderer>().enabled = on;
+	}
 }

@@ -28,6 +28,7 @@ public class UserInput : MonoBehaviour {
 			if(!didMove)
 				Time.timeScale = 1;
 			didMove = true;
+			radar.needUpdate = true;
 		}
 	}
 }
