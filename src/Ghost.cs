@@ -4,20 +4,19 @@ public class Ghost : MonoBehaviour {
 
 	public float speed = 2f;
 	private const float safeRange = 0.75f;      //touch range, squared as in PlayerLogic
-	bool running;
+	private Transform player;                   //set once the ghost has seen the player
 
 	public void PlayerVisible () {
-		running = true;
+		player = FindObjectOfType<PlayerLogic>().transform;
 	}
 
 	void Update () {
-		if (!running)
+		if (player == null)
 			return;
-		Transform player = FindObjectOfType<PlayerLogic>().transform;
 		transform.LookAt(player);
 		transform.position += transform.forward * speed * Time.deltaTime;
 		if ((transform.position - player.position).sqrMagnitude < safeRange) {
-			running = false;
+			player = null;
 			FindObjectOfType<Logic>().GameOver();
 		}
 	}
