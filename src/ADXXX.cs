@@ -13,7 +13,7 @@ public class AdXXX : MonoBehaviour
         ADXXX_Base.Init();
 
         // Backdated a day so the stored time is well past any interval.
-        PlayerPrefs.SetString("_ad_time", System.DateTime.Now.AddDays(-1).ToBinary().ToString());
+        PlayerPrefs.SetString("_ad_time", System.DateTime.Now.AddDays(-1).ToBinary().ToString(System.Globalization.CultureInfo.InvariantCulture));
 
         PlayerPrefs.SetInt("_ad_preload", 0); //1 is have preload
         PlayerPrefs.SetInt("_ad_first", 1);

@@ -21,13 +21,13 @@ public class ADXXX_Base : MonoBehaviour
 
     public static void SaveTime()
     {
-        PlayerPrefs.SetString("_ad_time", System.DateTime.Now.ToBinary().ToString());
+        PlayerPrefs.SetString("_ad_time", System.DateTime.Now.ToBinary().ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
 
     // Seconds since the stored ad time.
     public static double LoadTime()
     {
-        return (System.DateTime.Now - System.DateTime.FromBinary(long.Parse(PlayerPrefs.GetString("_ad_time")))).TotalSeconds;
+        return (System.DateTime.Now - System.DateTime.FromBinary(long.Parse(PlayerPrefs.GetString("_ad_time"), System.Globalization.CultureInfo.InvariantCulture))).TotalSeconds;
     }
 
     public static bool GetTagForChildren()

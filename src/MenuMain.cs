@@ -49,9 +49,9 @@ public class MenuMain : MonoBehaviour
 
 		// Check first App Start
 		if(!PlayerPrefs.HasKey("app_first_start"))
-			PlayerPrefs.SetString("app_first_start", System.DateTime.Now.Date.ToString());
+			PlayerPrefs.SetString("app_first_start", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
-		System.DateTime app_first_touch = System.DateTime.Parse (PlayerPrefs.GetString ("app_first_start"));
+		System.DateTime app_first_touch = System.DateTime.Parse (PlayerPrefs.GetString ("app_first_start"), System.Globalization.CultureInfo.InvariantCulture);
 		double app_days = (System.DateTime.Now - app_first_touch).Days;
 
 		// The rate button appears only after 7 menu loads and at least 3 whole days since the

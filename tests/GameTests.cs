@@ -1,5 +1,6 @@
 // The jobs, played through the example's scenes; the engine's state is static, so the tests share one class.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -79,9 +80,15 @@ public class GameTests
 	[Fact]
 	public void RateButtonShowsFromTheSeventhMenuLoadOnceThreeDaysHavePassed()
 	{
+		PlayerPrefs.SetInt("app_startup", 6);
+		CultureInfo.CurrentCulture = new CultureInfo("fa-IR");
+		Run("wait 4");
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		Reload("MenuMain");
+		Assert.False(Shown("RateApp"));
 		PlayerPrefs.SetString("app_first_start", DateTime.Now.Date.AddDays(-3).ToString());
 		PlayerPrefs.SetInt("app_startup", 5);
-		Run("wait 4");
+		Reload("MenuMain");
 		Assert.False(Shown("RateApp"));
 		Reload("MenuMain");
 		Assert.True(Shown("RateApp"));
