@@ -16,7 +16,7 @@ public class PlayerLogic : MonoBehaviour {
 	Color currentColor = Color.yellow;
 
 	void Awake () {
-		logic = (Logic) FindObjectOfType(typeof (Logic));
+		logic = FindObjectOfType<Logic>();
 		highlightMask = (1 << LayerMask.NameToLayer("Item")) | 
 			(1 << LayerMask.NameToLayer("Enemy"));
 		startupColor = playerLight.color;

@@ -59,7 +59,6 @@ public class Object
 	}
 
 	public static T FindObjectOfType<T>() => FindObjectsOfType<T>().FirstOrDefault();
-	public static Object FindObjectOfType(Type type) => FindObjectsOfType<Object>().FirstOrDefault(type.IsInstanceOfType);
 	public static T[] FindObjectsOfType<T>() => Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
 }
 
