@@ -1,4 +1,4 @@
-// The jobs, played through the example's scenes; the engine's state is static, so the tests share one class.
+// The game, played through the example's scenes; the engine's state is static, so the tests share one class.
 using System;
 using System.Globalization;
 using System.IO;
